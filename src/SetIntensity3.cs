@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps one static instance; a later copy removes only this component, not its GameObject.
+/// </summary>
+public class SetIntensity3 : MonoBehaviour
+{
+    private static SetIntensity3 instance; 
+	private CircuitFlowCreator circuit;
+
+    void Start()
+    {
+        if (instance == null) {
+            instance = this;
+        }
+        else if (instance != this) {
+            // The duplicate still runs the next line, so it caches its circuit before being
+            // destroyed.
+            Destroy(this);
+        }
+		circuit = GetComponent<CircuitFlowCreator>();
+    }
+
+	public void setIntensity(float i)
+	{
+		circuit.setIntensity(i);
+	}
+
+	public static SetIntensity3 getInstance()
+    {
+        return instance;
+    }
+}
