@@ -7,8 +7,8 @@ public class DisplayFound : MonoBehaviour
     
     void Update()
     {
-        // "???" is the reset value of val_R1, meaning no resistor is plugged.
-        if (PlugScript.val_R1 != "???")
+        // activate is set once the service's reply has come; val_R1 is set before it.
+        if (PlugScript.activate == true)
         {
             // Takes 5 characters after a 3-character prefix of the service reply, so a shorter
             // reply throws.

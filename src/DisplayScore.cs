@@ -39,8 +39,8 @@ public class DisplayScore : MonoBehaviour
 				isSuperior = true;
 			}
 
-			// Keeps the first two characters only, so strings shorter than 2 throw.
-			Score.text = playerScore.ToString().Substring(0,2) + "%";
+			// Whole-number part of the score, e.g. "100%" for a perfect hit.
+			Score.text = ((int)playerScore).ToString() + "%";
 
 			// Above 93 counts as a hit; otherwise texture 2 means too low and texture 3 too high.
 			if (playerScore > 93)

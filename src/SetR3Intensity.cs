@@ -3,9 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Keeps one static instance; a later copy removes only this component, not its GameObject.
 /// </summary>
-public class SetIntensity2 : MonoBehaviour
+public class SetR3Intensity : MonoBehaviour
 {
-    private static SetIntensity2 instance; 
+    private static SetR3Intensity instance; 
 	private CircuitFlowCreator circuit;
 
     void Start()
@@ -16,7 +16,7 @@ public class SetIntensity2 : MonoBehaviour
         else if (instance != this) {
             // The duplicate still runs the next line, so it caches its circuit before being
             // destroyed.
-            Destroy(this); 
+            Destroy(this);
         }
 		circuit = GetComponent<CircuitFlowCreator>();
     }
@@ -26,7 +26,7 @@ public class SetIntensity2 : MonoBehaviour
 		circuit.setIntensity(i);
 	}
 
-	public static SetIntensity2 getInstance()
+	public static SetR3Intensity getInstance()
     {
         return instance;
     }

@@ -3,9 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Keeps one static instance; a later copy removes only this component, not its GameObject.
 /// </summary>
-public class SetIntensity12 : MonoBehaviour
+public class SetR2Intensity : MonoBehaviour
 {
-    private static SetIntensity12 instance; 
+    private static SetR2Intensity instance; 
 	private CircuitFlowCreator circuit;
 
     void Start()
@@ -16,7 +16,7 @@ public class SetIntensity12 : MonoBehaviour
         else if (instance != this) {
             // The duplicate still runs the next line, so it caches its circuit before being
             // destroyed.
-            Destroy(this);
+            Destroy(this); 
         }
 		circuit = GetComponent<CircuitFlowCreator>();
     }
@@ -26,7 +26,7 @@ public class SetIntensity12 : MonoBehaviour
 		circuit.setIntensity(i);
 	}
 
-	public static SetIntensity12 getInstance()
+	public static SetR2Intensity getInstance()
     {
         return instance;
     }

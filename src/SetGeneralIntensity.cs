@@ -3,9 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Keeps one static instance; a later copy removes only this component, not its GameObject.
 /// </summary>
-public class SetIntensity3 : MonoBehaviour
+public class SetGeneralIntensity : MonoBehaviour
 {
-    private static SetIntensity3 instance; 
+    private static SetGeneralIntensity instance; 
 	private CircuitFlowCreator circuit;
 
     void Start()
@@ -26,7 +26,7 @@ public class SetIntensity3 : MonoBehaviour
 		circuit.setIntensity(i);
 	}
 
-	public static SetIntensity3 getInstance()
+	public static SetGeneralIntensity getInstance()
     {
         return instance;
     }
