@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using VRTK;
@@ -9,6 +10,7 @@ using VRTK;
 public static class LabScene
 {
     public static readonly string[] Resistors = { "resistance1", "resistance2", "resistance3", "resistance4" };
+    static readonly string[] SliderNames = { "SliderVoltR1", "SliderVoltR2", "SliderVoltR3" };
 
     public static void Build()
     {
@@ -59,7 +61,7 @@ public static class LabScene
         Object("FlowGeneral", typeof(LineRenderer), typeof(CircuitFlowCreator), typeof(SetGeneralIntensity));
         Object("FlowR2", typeof(LineRenderer), typeof(CircuitFlowCreator), typeof(SetR2Intensity));
         Object("FlowR3", typeof(LineRenderer), typeof(CircuitFlowCreator), typeof(SetR3Intensity));
-        foreach (string slider in new[] { "SliderVoltR1", "SliderVoltR2", "SliderVoltR3" })
+        foreach (string slider in SliderNames)
         {
             Object(slider, typeof(Slider), typeof(VoltageSet));
         }
@@ -92,6 +94,10 @@ public static class LabScene
         GameObject.Find("PlugColider").SendMessage("OnTriggerExit", resistor.GetComponent<Collider>());
         resistor.Ungrab();
     }
+
+    public static Color[] Bands() => new[] { "Ring1", "Ring2", "Ring3" }.Select(r => GameObject.Find(r).GetComponent<MeshRenderer>().material.color).ToArray();
+
+    public static float[] Sliders() => SliderNames.Select(s => GameObject.Find(s).GetComponent<Slider>().value).ToArray();
 
     public static Text Text(string name) => GameObject.Find(name).GetComponent<Text>();
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using VRTK;
 
 /// <summary>
@@ -41,8 +40,8 @@ public static class Program
         {
             Console.WriteLine($"{panel,-12} {LabScene.Text(panel).text.Replace("\n", " | ")}");
         }
-        Console.WriteLine("R1 bands     " + string.Join(" ", new[] { "Ring1", "Ring2", "Ring3" }.Select(r => GameObject.Find(r).GetComponent<MeshRenderer>().material.color)));
-        Console.WriteLine("Sliders      " + string.Join(" ", new[] { "SliderVoltR1", "SliderVoltR2", "SliderVoltR3" }.Select(s => GameObject.Find(s).GetComponent<Slider>().value.ToString("0.000") + " V")));
+        Console.WriteLine("R1 bands     " + string.Join(" ", LabScene.Bands()));
+        Console.WriteLine("Sliders      " + string.Join(" ", LabScene.Sliders().Select(v => v.ToString("0.000") + " V")));
         Console.WriteLine("Score shows  " + GameObject.Find("ScorePanel").GetComponent<DisplayScore>().Material.mainTexture.name);
     }
 }

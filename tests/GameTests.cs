@@ -3,7 +3,6 @@ using System.Linq;
 using System.Reflection;
 using LabServer;
 using UnityEngine;
-using UnityEngine.UI;
 using VRTK;
 using Xunit;
 
@@ -29,7 +28,6 @@ public class GameTests
     static PlugScript Plug => GameObject.Find("PlugColider").GetComponent<PlugScript>();
     static string Text(string name) => LabScene.Text(name).text;
     static Color ColorOf(string name) => GameObject.Find(name).GetComponent<MeshRenderer>().material.color;
-    static Color[] Bands => new[] { ColorOf("Ring1"), ColorOf("Ring2"), ColorOf("Ring3") };
     static GameObject Tagged(string tag) => GameObject.FindGameObjectWithTag(tag);
 
     /// <summary>resistance1 plugged and its reply read.</summary>
@@ -90,7 +88,7 @@ public class GameTests
             Assert.Equal(reading / 1320, Plug.GetI_Stage1(), 6);
             Assert.Equal(reading / 2200, Plug.GetI1_Stage1(), 6);
             Assert.Equal(reading / 3300, Plug.GetI2_Stage1(), 6);
-            Assert.Equal(bands, Bands);
+            Assert.Equal(bands, LabScene.Bands());
             LabScene.PullOut(tag);
         }
     }
@@ -120,7 +118,7 @@ public class GameTests
         LabScene.PullOut("resistance1");
         Engine.Play(2);
         Assert.Contains("Vo=0.000", Engine.Log);
-        Assert.Equal(new[] { Color.white, Color.white, Color.black }, Bands);
+        Assert.Equal(new[] { Color.white, Color.white, Color.black }, LabScene.Bands());
         Assert.Equal(new Color(255, 255, 255), ColorOf("VccPin"));
         Assert.True(Tagged("resistance1").GetComponent<Rigidbody>().useGravity);
         Assert.Equal(0f, Plug.GetI_Stage1());
@@ -254,11 +252,10 @@ public class GameTests
     public void VoltageSlidersFollowR1AndTheOutput()
     {
         using MeasurementService service = new MeasurementService();
-        float[] Sliders() => new[] { "SliderVoltR1", "SliderVoltR2", "SliderVoltR3" }.Select(s => GameObject.Find(s).GetComponent<Slider>().value).ToArray();
         StartAndPlugResistance1();
-        Assert.Equal(new[] { 3.125f, 1.875f, 1.875f }, Sliders());
+        Assert.Equal(new[] { 3.125f, 1.875f, 1.875f }, LabScene.Sliders());
         LabScene.PullOut("resistance1");
-        Assert.Equal(new[] { 0f, 0f, 0f }, Sliders());
+        Assert.Equal(new[] { 0f, 0f, 0f }, LabScene.Sliders());
     }
 
     [Fact]

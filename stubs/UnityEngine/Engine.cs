@@ -56,7 +56,7 @@ namespace UnityEngine
             MethodInfo m = b.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null) return;
             try { m.Invoke(b, m.GetParameters().Length == 0 ? null : args); }
-            catch (TargetInvocationException e) { Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         internal static void Start(IEnumerator body)
@@ -76,7 +76,7 @@ namespace UnityEngine
                     return;
                 }
             }
-            catch (Exception e) { Debug.Log(e.GetType().Name + ": " + e.Message); }
+            catch (Exception e) { Debug.LogException(e); }
             routines.Remove(r);
         }
     }
@@ -94,6 +94,8 @@ namespace UnityEngine
             Engine.Log.Add(message.ToString());
             Console.WriteLine(message);
         }
+
+        public static void LogException(Exception e) => Log(e.GetType().Name + ": " + e.Message);
     }
 
     public static class Random
