@@ -10,9 +10,9 @@ public class DisplayFound : MonoBehaviour
         // activate is set once the service's reply has come; val_R1 is set before it.
         if (PlugScript.activate == true)
         {
-            // Takes 5 characters after a 3-character prefix of the service reply, so a shorter
-            // reply throws.
-            Found.text = "Actual Value = " + PlugScript.Vout.Substring(3,5) + "V";
+            // Takes up to 5 characters after a 3-character prefix of the service reply.
+            string vout = PlugScript.Vout.Substring(3);
+            Found.text = "Actual Value = " + vout.Substring(0,System.Math.Min(5, vout.Length)) + "V";
         }
         else
         {

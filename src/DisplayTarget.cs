@@ -7,7 +7,8 @@ public class DisplayTarget : MonoBehaviour
     
     void Update()
     {
-		// The string must be at least 5 characters long, or Substring throws.
-		Target.text = "Target Voltage = " + ChangementValeur.voud.ToString().Substring(0,5) + "V";
+		// Cut to at most 5 characters.
+		string voud = ChangementValeur.voud.ToString();
+		Target.text = "Target Voltage = " + voud.Substring(0,System.Math.Min(5, voud.Length)) + "V";
     }
 }

@@ -9,8 +9,9 @@ public class DisplayVout : MonoBehaviour
     {
         if(PlugScript.activate == true )
         {      
-            // The string must be at least 5 characters long, or Substring throws.
-            Vout.text = "Theoretical \nValue = \n" + PlugScript.voutFind.ToString().Substring(0,5) + "V";
+            // Cut to at most 5 characters.
+            string voutFind = PlugScript.voutFind.ToString();
+            Vout.text = "Theoretical \nValue = \n" + voutFind.Substring(0,System.Math.Min(5, voutFind.Length)) + "V";
         }
         else
         {

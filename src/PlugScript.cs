@@ -275,6 +275,7 @@ public class PlugScript : MonoBehaviour
         {
             message_recu = message_recu + Convert.ToChar(bb[i]);
         }
+        tcpclnt.Close();
 
         // The resistor may have been pulled out during the wait; a late reply is then ignored.
         if(resistorIn)
@@ -319,6 +320,7 @@ public class PlugScript : MonoBehaviour
         {
             message_recu = message_recu + Convert.ToChar(bb[i]);
         }
+        tcpclnt.Close();
         Debug.Log(message_recu);
     }
 
@@ -347,6 +349,7 @@ public class PlugScript : MonoBehaviour
         {
             message_recu = message_recu + Convert.ToChar(bb[i]);
         }
+        tcpclnt.Close();
         Debug.Log(message_recu);
     }
 

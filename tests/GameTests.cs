@@ -204,6 +204,12 @@ public class GameTests
         Assert.Equal("Theoretical \nValue = \n1.875V", Text("VoutPanel"));
         Assert.Equal("Actual Value = 1.875V", Text("FoundPanel"));
         Assert.Equal("Target Voltage = " + ChangementValeur.voud.ToString().Substring(0, 5) + "V", Text("TargetPanel"));
+        // Whole-number voltages are shorter than 5 characters and show as they are.
+        (ChangementValeur.voud, PlugScript.voutFind, PlugScript.Vout) = (2f, 2f, "Vo=2");
+        Engine.Frame(0.1f);
+        Assert.Equal("Theoretical \nValue = \n2V", Text("VoutPanel"));
+        Assert.Equal("Actual Value = 2V", Text("FoundPanel"));
+        Assert.Equal("Target Voltage = 2V", Text("TargetPanel"));
     }
 
     [Fact]
