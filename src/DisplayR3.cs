@@ -12,7 +12,7 @@ public class DisplayR3 : MonoBehaviour
         float plugVoltage = 0.0f;
         string plugIntensity = string.Empty;
         string plugResistance = string.Empty;
-        string plugVoltageAsString = string.Empty; ;
+        string plugVoltageAsString = string.Empty;
 
         if (GameObject.Find("PlugColider") != null)
         {

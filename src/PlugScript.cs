@@ -304,8 +304,7 @@ public class PlugScript : MonoBehaviour
         Debug.Log("Client créé");
         tcpclnt.Connect("127.0.0.1", 8001);
         Debug.Log("Connection établie");
-        String str = "";
-        str = "id=1;Circuit=Circuit1";
+        String str = "id=1;Circuit=Circuit1";
         NetworkStream stm = tcpclnt.GetStream();
         ASCIIEncoding asen = new ASCIIEncoding();
         byte[] ba = asen.GetBytes(str);
@@ -333,8 +332,7 @@ public class PlugScript : MonoBehaviour
         Debug.Log("Client créé");
         tcpclnt.Connect("127.0.0.1", 8001);
         Debug.Log("Connection établie");
-        String str = "";
-        str = "id=1;Circuit=Circuit1;R1=0;R2=0;R3=0";
+        String str = "id=1;Circuit=Circuit1;R1=0;R2=0;R3=0";
         NetworkStream stm = tcpclnt.GetStream();
         ASCIIEncoding asen = new ASCIIEncoding();
         byte[] ba = asen.GetBytes(str);
