@@ -52,7 +52,7 @@ public static class LabScene
         score.Material = new Material();
         score.Instruction_Texture = new Texture2D[4];
         string[] instructions = { "idle", "hit", "too low", "too high" };
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < instructions.Length; i++)
         {
             score.Instruction_Texture[i] = new Texture2D(1, 1) { name = instructions[i] };
         }

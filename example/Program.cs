@@ -21,7 +21,7 @@ public static class Program
             Engine.Play(3.5f);
             Show(tag + " plugged");
 
-            string otherTag = LabScene.Resistors[(Array.IndexOf(LabScene.Resistors, tag) + 1) % 4];
+            string otherTag = LabScene.Resistors[(Array.IndexOf(LabScene.Resistors, tag) + 1) % LabScene.Resistors.Length];
             VRTK_InteractableObject other = LabScene.PushIn(otherTag);
             GameObject.Find("PlugColider").SendMessage("OnTriggerExit", other.GetComponent<Collider>());
             Engine.Play(3.5f);

@@ -269,7 +269,7 @@ public class PlugScript : MonoBehaviour
 		// once, up to 100 bytes.
 		yield return new WaitForSeconds(3f);
 
-        int k = stm.Read(bb, 0, 100);
+        int k = stm.Read(bb, 0, bb.Length);
         string message_recu = "";
         for (int i = 0; i < k; i++)
         {
@@ -313,7 +313,7 @@ public class PlugScript : MonoBehaviour
 
 		yield return new WaitForSeconds(5.5f);
 
-        int k = stm.Read(bb, 0, 100);
+        int k = stm.Read(bb, 0, bb.Length);
         string message_recu = "";
         for (int i = 0; i < k; i++)
         {
@@ -341,7 +341,7 @@ public class PlugScript : MonoBehaviour
 
 		yield return new WaitForSeconds(1.5f);
 
-        int k = stm.Read(bb, 0, 100);
+        int k = stm.Read(bb, 0, bb.Length);
         string message_recu = "";
         for (int i = 0; i < k; i++)
         {
