@@ -261,19 +261,19 @@ public class PlugScript : MonoBehaviour
         String str = "id=1;Circuit=Circuit1;R1="+ConvertValue(val_R1)+";R2="+ConvertValue(val_R2) +";R3="+ConvertValue(val_R3);
         NetworkStream stm = tcpclnt.GetStream();
         ASCIIEncoding asen = new ASCIIEncoding();
-        byte[] ba = asen.GetBytes(str);
-        stm.Write(ba,0,ba.Length);
-        byte[] bb = new byte[100];
+        byte[] sentBytes = asen.GetBytes(str);
+        stm.Write(sentBytes,0,sentBytes.Length);
+        byte[] receivedBytes = new byte[100];
 
 		// The reply is read only after this wait; Read then blocks until data arrives. It is read
 		// once, up to 100 bytes.
 		yield return new WaitForSeconds(3f);
 
-        int k = stm.Read(bb, 0, bb.Length);
+        int receivedLength = stm.Read(receivedBytes, 0, receivedBytes.Length);
         string message_recu = "";
-        for (int i = 0; i < k; i++)
+        for (int i = 0; i < receivedLength; i++)
         {
-            message_recu = message_recu + Convert.ToChar(bb[i]);
+            message_recu = message_recu + Convert.ToChar(receivedBytes[i]);
         }
         tcpclnt.Close();
 
@@ -307,17 +307,17 @@ public class PlugScript : MonoBehaviour
         String str = "id=1;Circuit=Circuit1";
         NetworkStream stm = tcpclnt.GetStream();
         ASCIIEncoding asen = new ASCIIEncoding();
-        byte[] ba = asen.GetBytes(str);
-        stm.Write(ba,0,ba.Length);
-        byte[] bb = new byte[100];
+        byte[] sentBytes = asen.GetBytes(str);
+        stm.Write(sentBytes,0,sentBytes.Length);
+        byte[] receivedBytes = new byte[100];
 
 		yield return new WaitForSeconds(5.5f);
 
-        int k = stm.Read(bb, 0, bb.Length);
+        int receivedLength = stm.Read(receivedBytes, 0, receivedBytes.Length);
         string message_recu = "";
-        for (int i = 0; i < k; i++)
+        for (int i = 0; i < receivedLength; i++)
         {
-            message_recu = message_recu + Convert.ToChar(bb[i]);
+            message_recu = message_recu + Convert.ToChar(receivedBytes[i]);
         }
         tcpclnt.Close();
         Debug.Log(message_recu);
@@ -335,17 +335,17 @@ public class PlugScript : MonoBehaviour
         String str = "id=1;Circuit=Circuit1;R1=0;R2=0;R3=0";
         NetworkStream stm = tcpclnt.GetStream();
         ASCIIEncoding asen = new ASCIIEncoding();
-        byte[] ba = asen.GetBytes(str);
-        stm.Write(ba,0,ba.Length);
-        byte[] bb = new byte[100];
+        byte[] sentBytes = asen.GetBytes(str);
+        stm.Write(sentBytes,0,sentBytes.Length);
+        byte[] receivedBytes = new byte[100];
 
 		yield return new WaitForSeconds(1.5f);
 
-        int k = stm.Read(bb, 0, bb.Length);
+        int receivedLength = stm.Read(receivedBytes, 0, receivedBytes.Length);
         string message_recu = "";
-        for (int i = 0; i < k; i++)
+        for (int i = 0; i < receivedLength; i++)
         {
-            message_recu = message_recu + Convert.ToChar(bb[i]);
+            message_recu = message_recu + Convert.ToChar(receivedBytes[i]);
         }
         tcpclnt.Close();
         Debug.Log(message_recu);

@@ -30,9 +30,9 @@ public class WireVisual : MonoBehaviour
     /// Positions are refreshed on every show, so moved endpoints are picked up; hiding leaves them
     /// as they were.
     /// </summary>
-    public void draw(bool d)
+    public void draw(bool visible)
     {
-        if (d == false)
+        if (visible == false)
         {
             lr.enabled = false;
         }
